@@ -1,0 +1,176 @@
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// One playable level: its pieces, the pieces already placed on the board, the current selection
+/// and whether the level is cleared.
+/// </summary>
+[System.Serializable]
+public class LevelContent : UnityEngine.MonoBehaviour
+{
+	public LevelInformation information;
+	public PieceInformation[] pieces;
+	public float timeFactor;
+	private PieceInformation[] currentPlayedPieces;
+	private PieceInformation selectedPiece;
+	private int currentIndexDragged = -1;
+	private PieceInformation pieceRemoved;
+	private bool levelCleared;
+	public bool reseted;
+	public int lastPlayedPiece = -1;
+	public UnityEngine.Texture2D icon;
+	public UnityEngine.Texture2D hoverIcon;
+	public Difficulty difficulty = Difficulty.EASY;
+
+	public virtual PieceInformation[] getPieces()
+	{
+		return pieces;
+	}
+
+	public virtual UnityEngine.Texture2D[] getThumbnailsContent()
+	{
+		UnityEngine.Texture2D[] initTable = new UnityEngine.Texture2D[Extensions.get_length(pieces)];
+		for (int index = 0; index < Extensions.get_length(initTable); index++)
+		{
+			initTable[index] = pieces[index].thumbnailContent;
+		}
+		return initTable;
+	}
+
+	public virtual PieceInformation getPieceInformation(int index)
+	{
+		// Returns null for an index past the end rather than throwing; a negative index still
+		// throws.
+		return ((Extensions.get_length(pieces) <= index || pieces[index] == null)) ? null : pieces[index];
+	}
+
+	public virtual PieceInformation[] getCurrentPlayedPieces()
+	{
+		return currentPlayedPieces;
+	}
+
+	public virtual void setCurrentPlayedPieces(PieceInformation[] tab)
+	{
+		currentPlayedPieces = tab;
+	}
+
+	/// <summary>
+	/// Each call builds a new array one longer, so any reference taken earlier from
+	/// getCurrentPlayedPieces keeps the old contents.
+	/// </summary>
+	public virtual void addCurrentPlayedPiece(PieceInformation piece)
+	{
+		PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) + 1];
+		for (int index = 0; index < Extensions.get_length(currentPlayedPieces); index++)
+		{
+			newTable[index] = currentPlayedPieces[index];
+		}
+		newTable[Extensions.get_length(newTable) - 1] = piece;
+		lastPlayedPiece = piece.index;
+		currentPlayedPieces = newTable;
+	}
+
+	/// <summary>
+	/// Returns 1 when the selection changes to a different piece and 0 when the same piece is
+	/// selected again.
+	/// </summary>
+	public virtual int setSelectedPiece(PieceInformation piece, int index)
+	{
+		int ret = 0;
+		ret = (RuntimeServices.EqualityOperator(piece, selectedPiece)) ? 0 : 1;
+		selectedPiece = piece;
+		currentIndexDragged = index;
+		return ret;
+	}
+
+	public virtual PieceInformation getSelectedPiece()
+	{
+		return selectedPiece;
+	}
+
+	public virtual void removeSelectedPiece()
+	{
+		if (selectedPiece != null)
+		{
+			if (Extensions.get_length(currentPlayedPieces) > 0)
+			{
+				// The new array is one shorter on the assumption that the selected piece is in the
+				// list exactly once; if it is missing the copy loop runs past the end.
+				PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) - 1];
+				int indexArray = 0;
+				for (int index = 0; index < Extensions.get_length(currentPlayedPieces); index++)
+				{
+					if (!RuntimeServices.EqualityOperator(currentPlayedPieces[index], selectedPiece))
+					{
+						newTable[indexArray] = currentPlayedPieces[index];
+						indexArray += 1;
+					}
+				}
+				currentPlayedPieces = newTable;
+			}
+			else
+			{
+				currentPlayedPieces = new PieceInformation[0];
+			}
+			// The removed piece is kept so getRemovedPiece can report it until resetRemovedPieces
+			// clears it.
+			pieceRemoved = selectedPiece;
+			selectedPiece = null;
+		}
+	}
+
+	public virtual int getCurrentIndexDragged()
+	{
+		return currentIndexDragged;
+	}
+
+	public virtual PieceInformation getRemovedPiece()
+	{
+		return pieceRemoved;
+	}
+
+	public virtual void resetRemovedPieces()
+	{
+		pieceRemoved = null;
+	}
+
+	public virtual void setLevelCleared()
+	{
+		levelCleared = true;
+	}
+
+	public virtual bool isLevelCleared()
+	{
+		return levelCleared;
+	}
+
+	public virtual void reset()
+	{
+		levelCleared = false;
+		currentPlayedPieces = new PieceInformation[0];
+		selectedPiece = null;
+		pieceRemoved = null;
+		currentIndexDragged = -1;
+		// Restores each piece to its starting rotation and renumbers it to match its array slot.
+		for (int index = 0; index < Extensions.get_length(pieces); index++)
+		{
+			pieces[index].newRotation = pieces[index].initialRotation;
+			pieces[index].setIndex(index);
+		}
+		reseted = true;
+		((EngineGUI) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(EngineGUI)))).resetScore();
+	}
+
+	/// <summary>
+	/// Level index 0 allows one joker, index 4 allows five.
+	/// </summary>
+	public virtual int getMaxJokersNumber()
+	{
+		return information.index + 1;
+	}
+
+	public virtual void Main()
+	{}
+
+	
+}
