@@ -992,13 +992,15 @@ public class EngineGUI : MonoBehaviour {
 
 
 		if (playerData.isFreemium && GUI.Button (new Rect (Screen.width * 0.05f, Screen.height * 0.26f, Screen.height * 0.13f * 1.062f, Screen.height * 0.13f), new GUIContent (string.Empty, jokersButtonTooltipText), "addJokersButton")) {
-			
+			// A joker is given only for a rewarded video watched to the end.
+			if (RewardedVideo.Show ())
+				playerData.addJokerByVideo (1);
 		}
 		if (GUI.Button (new Rect (0, 0, (Screen.height * 0.25f) * 0.706f, Screen.height * 0.25f), new GUIContent (string.Empty, jokersButtonTooltipText), "jokersButton")) {		
 			Joker jkr = playerData.takeJoker ();
 			// A joker is counted in scoring only if one was actually taken. The sound plays on
 			// every press.
-			if (jkr != Joker.None) {
+			if (jkr != Joker.Null) {
 				scoringController.updateJoker (true);
 				switch (jkr) {
 				case Joker.ResolvePiece:

@@ -602,6 +602,9 @@ public class WorldLevelPicker : MonoBehaviour
 					{
 						if (GUI.Button(new Rect(levelsArea.width *0.1f, ypos + (levelRectDim.height/2) - levelsArea.width * 0.8f / 7.52f / 2f, levelsArea.width*0.8f, levelsArea.width * 0.8f / 7.52f), string.Empty, "UnlockLevels"))
 						{
+							// The store answers for this line's block; only a paid purchase unlocks it.
+							if (InAppStore.Purchase("levels_block_" + line))
+								playerData.DifficultyStepUnlock(string.Empty + line);
 						}
 					}
 					else
