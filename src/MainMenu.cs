@@ -128,7 +128,9 @@ public class MainMenu : MonoBehaviour
 		// While a popup is open the menu draws no buttons of its own.
 		if (displayPopUp == PopUp.None)
 		{
-			Rect button = new Rect(Screen.width / 2 - Screen.width * 0.15f, Screen.height * 0.38f, Screen.width * 0.3f, Screen.height * 0.1f);
+			// The column keeps clear of the world icon and gallery pictures that a button opens,
+			// which also answer to the release of the same click.
+			Rect button = new Rect(Screen.width * 0.06f, Screen.height * 0.3f, Screen.width * 0.28f, Screen.height * 0.1f);
 			if (GUI.Button(button, localizationManager.GetText("MENU_PLAY"), "playButton"))
 			{
 				audioSourceSfx.PlayOneShot(clicSound);
