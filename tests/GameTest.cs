@@ -52,7 +52,7 @@ public abstract class GameTest : IDisposable
 
 	protected static Drawn Find(string style)
 	{
-		return Engine.drawn.LastOrDefault(d => d.style == style);
+		return Engine.drawn.FirstOrDefault(d => d.style == style);
 	}
 
 	protected static bool Shown(string texture)
@@ -68,7 +68,7 @@ public abstract class GameTest : IDisposable
 		Engine.Frame();
 	}
 
-	/// <summary>Clicks the centre of the control drawn last with that style.</summary>
+	/// <summary>Clicks the centre of the control drawn first with that style.</summary>
 	protected static void Click(string style)
 	{
 		Drawn control = Find(style);
@@ -135,6 +135,7 @@ public abstract class GameTest : IDisposable
 		PieceInformation piece = Picker[0];
 		Click("Thumbnails");
 		WaitFor(() => Level.getCurrentPlayedPieces().Contains(piece));
+		Frames(1);
 		return piece;
 	}
 

@@ -1,0 +1,63 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PlayTests : GameTest
+{
+	[Fact]
+	public void ATappedThumbnailGoesOntoTheBoardAndTheRotateButtonTurnsIt()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		PieceInformation piece = Place();
+		Assert.DoesNotContain(piece, Picker);
+		Assert.Same(piece, Level.getSelectedPiece());
+		Assert.True(Shown(piece.texture.name));
+		float before = piece.newRotation;
+		Rotate(1);
+		Assert.Equal(before + 90, piece.newRotation);
+		Frames(40);
+		Assert.Equal((before + 90) % 360, Engine.drawn.Last(d => d.texture == piece.texture.name).rotation);
+	}
+
+	[Fact]
+	public void ADoubleClickOnAPlacedPieceSendsItBackToThePicker()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		PieceInformation inner = Place();
+		PieceInformation outer = Place();
+		Rotate(1);
+		// The outer piece of two covers the outer half of the board around its centre.
+		Click(640 + 200, 360);
+		Click(640 + 200, 360);
+		Frames(2);
+		Assert.Contains(outer, Picker);
+		Assert.Equal(outer.initialRotation, outer.newRotation);
+		Assert.Equal(new[] { inner }, Level.getCurrentPlayedPieces());
+	}
+
+	[Fact]
+	public void TheLevelClearsOnlyWhenEveryPieceIsPlacedAtACorrectRotation()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		PieceInformation first = Place();
+		Rotate(3);
+		Frames(40);
+		Assert.Equal(360, first.newRotation);
+		Assert.False(Level.isLevelCleared());
+		PieceInformation second = Place();
+		Rotate(1);
+		Frames(40);
+		Assert.False(Level.isLevelCleared());
+		Rotate(1);
+		Assert.False(Level.isLevelCleared());
+		Frames(31);
+		Assert.True(Level.isLevelCleared());
+		Assert.Null(Find("Thumbnails"));
+	}
+}
