@@ -172,8 +172,10 @@ public class OptionsRollingPanel : MonoBehaviour
 							( GetComponent("EngineGUI") as EngineGUI ).toggleSoundOn();
 					}
 				// Inside the group, Event.current.mousePosition is relative to currentOptionsArea,
-				// matching the button rects; clicks on sound or help must not also roll the panel.
-				inButtonsArea = soundButtonRect.Contains(Event.current.mousePosition) || helpButtonRect.Contains(Event.current.mousePosition);
+				// matching the button rects; a click on a button must not also roll the panel, as
+				// retry and level selection already slide it down.
+				inButtonsArea = soundButtonRect.Contains(Event.current.mousePosition) || helpButtonRect.Contains(Event.current.mousePosition)
+					|| retryButtonRect.Contains(Event.current.mousePosition) || levelSelectionButtonRect.Contains(Event.current.mousePosition);
 			GUI.EndGroup();	
 			
 			// After EndGroup, the mouse position is back in screen coordinates, as

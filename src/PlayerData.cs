@@ -214,18 +214,20 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		}
 		if (EasySave.fileExists("sound"))
 		{
-			// sound is read from a separate file that nothing here writes.
+			// sound is written by EngineGUI.toggleSoundOn, which mutes both sources.
 			int sound = (int) EasySave.loadInt("sound");
 			bool b = sound == 1;
 			((UnityEngine.AudioSource) (UnityEngine.GameObject.Find("AudioSfxSource")).GetComponent(typeof(UnityEngine.AudioSource))).mute = !b;
+			((UnityEngine.AudioSource) (UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(UnityEngine.AudioSource))).mute = !b;
 			((EngineGUI) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(EngineGUI)))).initSound(b);
 		}
-		// Without a valid options file the joker count resets to 0 and sound starts on.
+		// Without a valid options file the joker count resets to 0 and sound starts on, unless the
+		// sound file turned it off.
 		if (!optionsLoaded)
 		{
 			jokers = null;
 			nbJokers = 0;
-			((EngineGUI) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(EngineGUI)))).initSound(true);
+			((EngineGUI) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(EngineGUI)))).initSound(!EasySave.fileExists("sound") || EasySave.loadInt("sound") == 1);
 		}
 		if (EasySave.fileExists("language"))
 		{
