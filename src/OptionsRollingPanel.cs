@@ -113,8 +113,9 @@ public class OptionsRollingPanel : MonoBehaviour
 	public virtual void Update()
 	{
 			// The if and else below both sit under this Android back-key check: a collapsed panel
-			// rolls up, an open one closes and returns to level selection.
-			if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))		
+			// rolls up, an open one closes and returns to level selection. The key is the panel's
+			// only while it is shown.
+			if(Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape) && displayOptionsPanel)		
 			if(!rollingUp)
 			{
 				lastClick = Time.time;

@@ -161,7 +161,9 @@ public class WorldLevelPicker : MonoBehaviour
 		// A drag only counts once the pointer has actually moved while pressed; a press with zero
 		// offset is still treated as a click.
 		isDragging = (swipeOffset != 0 && checkPickerDrag);
-		if (Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))
+		// The back key is the picker's only while it is shown and no fade runs, so the press that
+		// just opened it from the game's panel does not also leave it.
+		if (levelPickerEnabled && mainFadeStartTime == -1 && Application.platform == RuntimePlatform.Android && Input.GetKeyUp(KeyCode.Escape))
 		{
 			if (showWorlds)
 			{
