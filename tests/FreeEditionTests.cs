@@ -9,13 +9,7 @@ public class FreeEditionTests : GameTest
 	{
 		// Every easy and medium level scored, so only the free edition's blocks keep lines locked.
 		for (int world = 0; world < 3; world++)
-			for (int level = 0; level < 12; level++)
-			{
-				Player.setCurrentWorld(world);
-				Player.setCurrentLevel(level);
-				Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, 50));
-			}
-		Player.setCurrentWorld(0);
+			Score(world, 0, 11);
 	}
 
 	private static int OpenLevels()

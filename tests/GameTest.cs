@@ -139,6 +139,18 @@ public abstract class GameTest : IDisposable
 		return piece;
 	}
 
+	/// <summary>Gives levels from..to of a world a score, as a finished level does.</summary>
+	protected static void Score(int world, int from, int to, int score = 50)
+	{
+		for (int level = from; level <= to; level++)
+		{
+			Player.setCurrentWorld(world);
+			Player.setCurrentLevel(level);
+			Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, score));
+		}
+		Player.setCurrentWorld(0);
+	}
+
 	protected static void Rotate(int times)
 	{
 		for (int i = 0; i < times; i++)

@@ -27,11 +27,7 @@ public class LevelGridTests : GameTest
 	public void TheNextLevelOpensOnceTheOneBeforeHasAScoreAndItsDifficultyIsOpen()
 	{
 		ToWorlds();
-		for (int level = 0; level < 6; level++)
-		{
-			Player.setCurrentLevel(level);
-			Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, 70));
-		}
+		Score(0, 0, 5, 70);
 		ToGrid(0);
 		Assert.Equal("Button", LevelButton(5).kind);
 		// Level 7 follows a scored level 6 but is MEDIUM, and EASY is not finished in every world.

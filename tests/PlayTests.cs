@@ -59,5 +59,10 @@ public class PlayTests : GameTest
 		Frames(31);
 		Assert.True(Level.isLevelCleared());
 		Assert.Null(Find("Thumbnails"));
+		// The finished picture fades in over the board.
+		Frames(45);
+		Drawn picture = Engine.drawn.Single(d => d.texture == "picture_0_0");
+		Assert.Equal((370f, 540f), (picture.rect.x, picture.rect.width));
+		Assert.InRange(picture.alpha, 0.1f, 0.9f);
 	}
 }

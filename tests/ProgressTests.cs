@@ -5,16 +5,6 @@ using Xunit;
 
 public class ProgressTests : GameTest
 {
-	private static void Score(int world, int from, int to, int score = 50)
-	{
-		for (int level = from; level <= to; level++)
-		{
-			Player.setCurrentWorld(world);
-			Player.setCurrentLevel(level);
-			Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, score));
-		}
-	}
-
 	[Fact]
 	public void ProgressSurvivesARestart()
 	{
@@ -49,7 +39,6 @@ public class ProgressTests : GameTest
 		Score(2, 0, 4);
 		Assert.False(Player.hasAccessToDifficulty(1));
 		Assert.False(Player.hasAccessToDifficultLevel(0, 6));
-		Player.setCurrentWorld(0);
 		ToGrid(0);
 		Assert.Equal(2, Engine.drawn.Count(d => d.style == "levelAccessStyle"));
 

@@ -2,17 +2,6 @@ using Xunit;
 
 public class ScoreScreenTests : GameTest
 {
-	private static void Score(int world, int from, int to)
-	{
-		for (int level = from; level <= to; level++)
-		{
-			Player.setCurrentWorld(world);
-			Player.setCurrentLevel(level);
-			Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, 50));
-		}
-		Player.setCurrentWorld(0);
-	}
-
 	[Fact]
 	public void RetryLevelSelectionAndMainMenu()
 	{

@@ -5,13 +5,6 @@ using Xunit;
 
 public class SliderTests : GameTest
 {
-	private static void Score(int world, int level)
-	{
-		Player.setCurrentWorld(world);
-		Player.setCurrentLevel(level);
-		Player.setCurrentLevelScore(new ScoreAchieved(0, 0, 0, 0, 100, 0, 0, 0, 0, 50));
-	}
-
 	[Fact]
 	public void HelpHasOnePagePerEntryWithItsTextAndMovesBothWays()
 	{
@@ -44,8 +37,8 @@ public class SliderTests : GameTest
 		Click("backButton");
 		WaitFor(() => Find("playButton") != null);
 
-		Score(0, 0);
-		Score(1, 3);
+		Score(0, 0, 0);
+		Score(1, 3, 3);
 		Click("galleryButton");
 		Frames(1);
 		Assert.Null(Find("emptyGalleryStyle"));
@@ -62,7 +55,7 @@ public class SliderTests : GameTest
 	public void TheFullScreenViewSavesThePictureAndHandsItToThePhotoGallery()
 	{
 		ToMenu();
-		Score(0, 0);
+		Score(0, 0, 0);
 		Click("galleryButton");
 		Frames(1);
 		Click("voidSkin");
