@@ -8,6 +8,14 @@ using Xunit;
 // The engine stand-in and the game's statics are global, as in the engine: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+public static class DrawnExtensions
+{
+	extension(Drawn control)
+	{
+		public Vector2 centre => new Vector2(control.rect.x + control.rect.width / 2, control.rect.y + control.rect.height / 2);
+	}
+}
+
 /// <summary>
 /// Drives the scenes the start builds, from a fresh engine and a save folder of the test's own.
 /// </summary>

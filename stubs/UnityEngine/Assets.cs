@@ -13,7 +13,6 @@ namespace UnityEngine
 {
 	public enum TextureFormat
 	{
-		RGBA32,
 		RGB24
 	}
 

@@ -12,7 +12,7 @@ namespace UnityEngine
 {
 	public static class Engine
 	{
-		public const float Step = 1f / 30;
+		internal const float Step = 1f / 30;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -185,9 +185,7 @@ namespace UnityEngine
 			if (method != null && c)
 			{
 				object[] parameters = method.GetParameters().Length == 0 ? null : args ?? new object[1];
-				object result = method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, parameters, null);
-				if (result is IEnumerator routine && c is MonoBehaviour owner)
-					StartCoroutine(owner, routine);
+				method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, parameters, null);
 			}
 		}
 

@@ -33,11 +33,6 @@ namespace UnityEngine
 		public Rect rect;
 		public float alpha, rotation;
 
-		public Vector2 centre
-		{
-			get { return new Vector2(rect.x + rect.width / 2, rect.y + rect.height / 2); }
-		}
-
 		public override string ToString()
 		{
 			string line = kind + (style == null ? string.Empty : " [" + style + "]") + (text == null ? string.Empty : " \"" + text + "\"")
