@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class Program
 {
-	public const string Usage = "usage: dotnet run --project host [-- [--save DIR] [--data DIR] [--platform LinuxPlayer|Android] [--free]]";
+	private const string Usage = "usage: dotnet run --project host [-- [--save DIR] [--data DIR] [--platform LinuxPlayer|Android] [--free]]";
 
 	public static int Main(string[] args)
 	{
