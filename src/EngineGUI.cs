@@ -1079,7 +1079,9 @@ public class EngineGUI : MonoBehaviour {
 		if (indice == -1) {
 			// When nothing can be signalled, a random joker is used instead: Floor of value * 1.9
 			// gives 0 or 1, each with about half the chance.
-			int jokerIndex = (int)(Mathf.Floor (Random.value * 1.9f));
+			// With an empty picker, as in PlayerData.takeJoker, nothing can be resolved and the
+			// picture is revealed.
+			int jokerIndex = pickerArea.getPiecesInPicker ().Length == 0 ? 0 : (int)(Mathf.Floor (Random.value * 1.9f));
 			switch (jokerIndex) {
 			case 0: 
 				{

@@ -204,6 +204,7 @@ public class PickerArea : MonoBehaviour
 						pickerScrollPosition = new Vector2(GUILayoutUtility.GetLastRect().x,  GUILayoutUtility.GetLastRect().y);
 					}
 				}
+				rectArray[i] = rect;
 				var newRect  = GUILayoutUtility.GetLastRect()  ;
 				// The hit area is enlarged by 15% so a press slightly past the thumbnail still
 				// counts.

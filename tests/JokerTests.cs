@@ -71,6 +71,21 @@ public class JokerTests : GameTest
 	}
 
 	[Fact]
+	public void WithAnEmptyPickerAndNothingLeftToSignalAJokerReveals()
+	{
+		ToFirstLevel();
+		Place();
+		Place();
+		Game.jokerSignalPiece();
+		Game.jokerSignalPiece();
+		Assert.All(Level.getCurrentPlayedPieces(), piece => Assert.True(piece.isFaultSignaled()));
+		for (int i = 0; i < 4; i++)
+			Game.jokerSignalPiece();
+		Frames(10);
+		Assert.True(Shown("picture_0_0"));
+	}
+
+	[Fact]
 	public void ResolvePlacesAPickerPieceAtItsCorrectRotation()
 	{
 		ToFirstLevel();

@@ -22,6 +22,40 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void ATappedThumbnailGlidesFromItsSlotAtThumbnailSize()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		Drawn slot = Find("Thumbnails");
+		string thumbnail = Picker[0].thumbnailContent.name;
+		Click(slot.centre.x, slot.centre.y);
+		Drawn glide = Engine.drawn.Last(d => d.texture == thumbnail);
+		Assert.Equal((slot.rect.width, slot.rect.height), (glide.rect.width, glide.rect.height));
+		Assert.InRange(glide.centre.x, slot.rect.x, slot.rect.x + slot.rect.width);
+		Assert.InRange(glide.centre.y, slot.rect.y, slot.rect.y + slot.rect.height);
+	}
+
+	[Fact]
+	public void TappingThumbnailsAndSendingPiecesBackKeepsThePickerInPlace()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		Rect first = Find("Thumbnails").rect;
+		for (int i = 0; i < 3; i++)
+		{
+			// Piece k of two covers the k-th of two rings around the board's centre.
+			PieceInformation piece = Place();
+			Click(640 + 70 + 135 * piece.getIndex(), 360);
+			Click(640 + 70 + 135 * piece.getIndex(), 360);
+			Frames(2);
+			Assert.Equal(2, Picker.Length);
+		}
+		Assert.Equal(first, Find("Thumbnails").rect);
+	}
+
+	[Fact]
 	public void ADoubleClickOnAPlacedPieceSendsItBackToThePicker()
 	{
 		ToWorlds();

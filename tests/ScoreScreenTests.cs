@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class ScoreScreenTests : GameTest
@@ -37,8 +38,10 @@ public class ScoreScreenTests : GameTest
 		ToGrid(0);
 		ToLevel(0);
 		Solve();
-		Click("nextLevelButton");
-		Frames(1);
+		// A point of the button that the next level's third thumbnail also covers.
+		Drawn next = Find("nextLevelButton");
+		Click(next.rect.x + 100, next.rect.y + 100);
+		Frames(30);
 		Assert.Equal("Level 2 : Garden 2", Find("LevelTitle").text);
 		Assert.Equal(Level.getPieces().Length, Picker.Length);
 	}

@@ -24,7 +24,7 @@ namespace UnityEngine
 		private static AsyncOperation pendingLoad;
 		private static int frameCount;
 
-		internal static Vector2 mouse, pressPosition;
+		internal static Vector2 mouse;
 		internal static bool held, down, up, escape;
 		internal static System.Random random = new System.Random(0);
 
@@ -42,7 +42,8 @@ namespace UnityEngine
 			pendingScene = null;
 			frameCount = 0;
 			Time.time = 0;
-			mouse = pressPosition = Vector2.zero;
+			mouse = Vector2.zero;
+			GUI.hotControl = null;
 			held = down = up = escape = false;
 			random = new System.Random(0);
 			Screen.width = 1280;
@@ -93,7 +94,7 @@ namespace UnityEngine
 
 		public static void Press(float x, float y)
 		{
-			mouse = pressPosition = new Vector2(x, y);
+			mouse = new Vector2(x, y);
 			held = down = true;
 		}
 
@@ -158,12 +159,16 @@ namespace UnityEngine
 		private static void GUIPass(EventType type)
 		{
 			Event.current.type = type;
+			if (type == EventType.MouseDown)
+				GUI.hotControl = null;
 			foreach (Behaviour b in Behaviours())
 				if (b && b.enabled)
 				{
-					GUI.ResetState();
+					GUI.ResetState(b);
 					Call(b, "OnGUI");
 				}
+			if (type == EventType.MouseUp)
+				GUI.hotControl = null;
 			Event.current.type = EventType.Repaint;
 		}
 

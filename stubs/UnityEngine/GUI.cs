@@ -1,6 +1,6 @@
 // Plain stand-in for the engine's immediate-mode GUI. There is no renderer: each draw in the
 // Repaint pass is recorded (Engine.drawn), and buttons answer to the press and release that
-// Engine was given.
+// Engine was given: the first button drawn under the press takes it, and only that one fires.
 using System.Collections.Generic;
 using System.Globalization;
 
@@ -110,14 +110,22 @@ namespace UnityEngine
 		public static Matrix4x4 matrix;
 		public static GUISkin skin = defaultSkin;
 
+		// A button is known by its script and its place in the order that script draws buttons in
+		// a pass, as the engine's control ids are; the one that took the press is the hot control.
+		private static Behaviour owner;
+		private static int controlCount;
+		internal static (Behaviour, int)? hotControl;
+
 		internal static Vector2 origin
 		{
 			get { return groups.Count == 0 ? Vector2.zero : groups.Peek(); }
 		}
 
-		// Each script's OnGUI starts from the default state.
-		internal static void ResetState()
+		// Each script's OnGUI starts from the default state and its own control count.
+		internal static void ResetState(Behaviour script)
 		{
+			owner = script;
+			controlCount = 0;
 			color = Color.white;
 			matrix = default(Matrix4x4);
 			skin = defaultSkin;
@@ -155,12 +163,15 @@ namespace UnityEngine
 			return Button(position, new GUIContent(text), style);
 		}
 
-		/// <summary>True in the MouseUp pass when both the press and the release fell inside.</summary>
+		/// <summary>True in the MouseUp pass for the button that took the press, if the release fell inside.</summary>
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
+			(Behaviour, int) id = (owner, controlCount++);
 			Record("Button", style, content.text, style.normal.background, position);
 			Rect onScreen = new Rect(position.x + origin.x, position.y + origin.y, position.width, position.height);
-			return Event.current.type == EventType.MouseUp && onScreen.Contains(Engine.pressPosition) && onScreen.Contains(Engine.mouse);
+			if (Event.current.type == EventType.MouseDown && hotControl == null && onScreen.Contains(Engine.mouse))
+				hotControl = id;
+			return Event.current.type == EventType.MouseUp && hotControl == id && onScreen.Contains(Engine.mouse);
 		}
 
 		public static void Label(Rect position, string text, GUIStyle style)
@@ -211,7 +222,7 @@ namespace UnityEngine
 
 	public static class GUILayout
 	{
-		private static float next;
+		private static float next, contentHeight;
 		internal static Rect last;
 
 		public static GUILayoutOption Width(float width)
@@ -224,9 +235,15 @@ namespace UnityEngine
 			return new GUILayoutOption { value = height };
 		}
 
-		/// <summary>Controls inside stack top-down from the scroll position.</summary>
+		/// <summary>
+		/// Controls inside stack top-down from the scroll position, which stays between 0 and the
+		/// content's height in the previous pass less the view's height.
+		/// </summary>
 		public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
 		{
+			foreach (GUILayoutOption option in options)
+				if (!option.isWidth)
+					scrollPosition.y = System.Math.Clamp(scrollPosition.y, 0, System.Math.Max(0, contentHeight - option.value));
 			GUI.PushOrigin(GUI.origin - scrollPosition);
 			next = 0;
 			return scrollPosition;
@@ -234,6 +251,7 @@ namespace UnityEngine
 
 		public static void EndScrollView()
 		{
+			contentHeight = next;
 			GUI.EndGroup();
 		}
 
