@@ -347,7 +347,7 @@ public class EngineGUI : MonoBehaviour {
 		PieceInformation[] currentPlayed = currentlevelContent.getCurrentPlayedPieces ();
 
 		bool hoverPiece = false;
-		for (int i = 0; i < currentPlayed.Length && !hoverPiece; i++) {
+		for (int i = currentPlayed.Length - 1; i >= 0 && !hoverPiece; i--) {
 			if (currentPlayed [i] != null) {
 				float posX = pos.x;
 				float posY = pos.y;
@@ -378,9 +378,8 @@ public class EngineGUI : MonoBehaviour {
 				newPosY = Mathf.Sin (angle) * amplitude + textureHeight / 2;
 
 				// Only texels at or above the alpha threshold count as a hit, so clicks on
-				// transparent parts of a piece fall through to the pieces beneath. The loop stops
-				// at the first hit, which is the lowest index, while drawing puts higher indices
-				// on top.
+				// transparent parts of a piece fall through to the pieces beneath. The loop runs
+				// from the highest index, which drawing puts on top, and stops at the first hit.
 				if (currentPlayed [i].texture.GetPixel (((int)newPosX), (int)newPosY).a >= clickedPieceAlphaThreshold) {
 					if (stateToCheck == CursorState.Click) {
 						// On a click, this selects the piece and reports it to scoring.
@@ -986,9 +985,11 @@ public class EngineGUI : MonoBehaviour {
 		GUI.EndGroup ();
 		GUIStyle buttonStyle = controlsCustomSkin.GetStyle ("jokersButton");
 		// With no jokers left, the hover state shows the normal look, so the button does not seem
-		// active. This changes the shared skin style.
-		if (playerData.getJokers () == 0)
+		// active. A copy is changed, so the shared skin style keeps its hover look.
+		if (playerData.getJokers () == 0) {
+			buttonStyle = new GUIStyle (buttonStyle);
 			buttonStyle.hover.background = buttonStyle.normal.background;
+		}
 
 
 		if (playerData.isFreemium && GUI.Button (new Rect (Screen.width * 0.05f, Screen.height * 0.26f, Screen.height * 0.13f * 1.062f, Screen.height * 0.13f), new GUIContent (string.Empty, jokersButtonTooltipText), "addJokersButton")) {
@@ -996,7 +997,7 @@ public class EngineGUI : MonoBehaviour {
 			if (RewardedVideo.Show ())
 				playerData.addJokerByVideo (1);
 		}
-		if (GUI.Button (new Rect (0, 0, (Screen.height * 0.25f) * 0.706f, Screen.height * 0.25f), new GUIContent (string.Empty, jokersButtonTooltipText), "jokersButton")) {		
+		if (GUI.Button (new Rect (0, 0, (Screen.height * 0.25f) * 0.706f, Screen.height * 0.25f), new GUIContent (string.Empty, jokersButtonTooltipText), buttonStyle)) {		
 			Joker jkr = playerData.takeJoker ();
 			// A joker is counted in scoring only if one was actually taken. The sound plays on
 			// every press.
@@ -1042,9 +1043,9 @@ public class EngineGUI : MonoBehaviour {
 	{
 		PieceInformation[] piecesInPicker = pickerArea.getPiecesInPicker ();
 		if (piecesInPicker.Length > 0) {
-			// Multiplying by Length - 1 means the last piece in the picker is picked only when
-			// Random.value returns exactly 1.
-			int randomIndex = (int)((piecesInPicker.Length - 1) * Random.value);
+			// Every piece in the picker has the same chance; a Random.value of exactly 1 picks the
+			// last one.
+			int randomIndex = (int)Mathf.Min (piecesInPicker.Length * Random.value, piecesInPicker.Length - 1);
 			PieceInformation removeOne = piecesInPicker [randomIndex];
 			pickerArea.removePieceFromPicker (randomIndex);
 			// The array grows by one each time. Update subtracts its length from the number of
@@ -1098,7 +1099,7 @@ public class EngineGUI : MonoBehaviour {
 			p = piecesCurrentlyPlayed [indice];
 			p.toggleSignalFault (true);
 			// The signalled piece is selected so the player can rotate it right away.
-			currentlevelContent.setSelectedPiece (p, p.index);
+			currentlevelContent.setSelectedPiece (p, indice);
 		}
 	}
 	#endregion

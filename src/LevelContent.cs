@@ -94,9 +94,9 @@ public class LevelContent : UnityEngine.MonoBehaviour
 		{
 			if (Extensions.get_length(currentPlayedPieces) > 0)
 			{
-				// The new array is one shorter on the assumption that the selected piece is in the
-				// list exactly once; if it is missing the copy loop runs past the end.
-				PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) - 1];
+				// The new array is one shorter when the selected piece is in the list, and keeps
+				// every piece when it is not.
+				PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) - (System.Array.IndexOf(currentPlayedPieces, selectedPiece) >= 0 ? 1 : 0)];
 				int indexArray = 0;
 				for (int index = 0; index < Extensions.get_length(currentPlayedPieces); index++)
 				{

@@ -55,6 +55,9 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 		if ((languageFile == null))
 		{
 			UnityEngine.Debug.Log(RuntimeServices.op_Addition(fileToLoad, " file not found."));
+			// GetText still needs a table, which then knows no key.
+			if (RuntimeServices.EqualityOperator(textTable, null))
+				textTable = new Hashtable();
 			return false;
 		}
 		if (RuntimeServices.EqualityOperator(textTable, null))

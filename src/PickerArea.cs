@@ -484,9 +484,9 @@ public class PickerArea : MonoBehaviour
 		jokerResolve = false;
 		if( ( index == -1 ) )
 		{
-			// An index of -1 picks a random slot from 0 to Length-2; the last slot is picked only
-			// when Random.value is exactly 1.
-			indexPiece = ( ( int )( ( piecesInPicker.Length - 1 ) * UnityEngine.Random.value ) );
+			// An index of -1 picks a random slot, each with the same chance; a Random.value of
+			// exactly 1 picks the last one.
+			indexPiece = ( ( int )Mathf.Min( piecesInPicker.Length * UnityEngine.Random.value, piecesInPicker.Length - 1 ) );
 			jokerResolve = true;
 		}
 		autoDragStartTime = startTime;

@@ -561,7 +561,7 @@ public class PicturesSlider : MonoBehaviour
 			
 			//Click sur une image
             if (!displayCurrentPicture && galleryMode)
-                if ((GUI.Button(rect, string.Empty, "voidSkin") && !isDragging) || (rect.Contains(Event.current.mousePosition) && oldSwipeOffset < 30 && oldSwipeOffset > -30 && Input.GetMouseButtonUp(0)))
+                if ((GUI.Button(rect, string.Empty, "voidSkin") && !isDragging) || (rect.Contains(Event.current.mousePosition) && oldSwipeOffset < 30 && oldSwipeOffset > -30 && Input.GetMouseButtonUp(0) && Event.current.type == EventType.MouseUp))
                     if (currentPicture < i)
                         move(-1);
                     else if (currentPicture != i)
@@ -651,7 +651,11 @@ public class PicturesSlider : MonoBehaviour
 		if(help)
 			currentLevel=fakeHelpContent[currentPicture];
 		else
+		{
+			// The gallery's copy of the level left behind is destroyed before the next one is made.
+			Destroy(currentLevel.gameObject);
 			currentLevel=(LevelContent)((GameObject)Instantiate(Resources.Load(currentLevels[currentPicture].prefabName) as GameObject,Vector3.zero,Quaternion.identity)).GetComponent(typeof(LevelContent));
+		}
 
 		// The slide starts from where the strip is now, which may be mid-drag, not from the old
 		// resting spot.

@@ -285,6 +285,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 				levelUnlocked[i] = unlockedLevels[i] == 1;
 			}
 		}
+		dataLoaded = true;
 	}
 
 	public virtual bool isDataLoaded()

@@ -58,9 +58,9 @@ public class ScoringController : MonoBehaviour {
 		PieceInformation[] pieces = currentlevelContent.getPieces();
 		
 		foreach(PieceInformation piece in pieces ){
-			// Each quarter turn between the initial and the correct rotation adds one to the
-			// minimum; e.g. 0 to 270 adds 3.
-			currentNbRotationsMin = (int)(currentNbRotationsMin + (piece.correctRotation - piece.initialRotation) / 90);
+			// Each quarter turn from the initial to the correct rotation, turning forward within a
+			// full turn, adds one to the minimum; e.g. 0 to 270 adds 3 and 270 to 0 adds 1.
+			currentNbRotationsMin = (int)(currentNbRotationsMin + ((piece.correctRotation - piece.initialRotation) % 360 + 360) % 360 / 90);
 		}
 
 		//tableau pour manipulation

@@ -199,7 +199,7 @@ public class SplashScreenManager : MonoBehaviour {
 	public void checkSplashClick() {
 		
 		// A click only skips while an image is fully shown and is not the last one.
-		if(Input.GetMouseButtonUp(0) && splashIndex+1 < splashes.Length && splashDisplayTimer != -1.0f) {
+		if(Input.GetMouseButtonUp(0) && splashDisplayTimer != -1.0f && splashIndex+1 < splashes.Length) {
 		
 			splashOldAlphaValue = 1.0f;
 			splashNewAlphaValue = 0.0f;

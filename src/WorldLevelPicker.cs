@@ -389,10 +389,10 @@ public class WorldLevelPicker : MonoBehaviour
 			rect = new Rect(i*(Screen.width/2), 0, pickerArea.height, pickerArea.height);
 			GUI.DrawTexture(rect, worlds[i].icon);
 			
-			// A click is accepted either from the IMGUI button when no drag is active, or on mouse
-			// release when the last swipe stayed within 30 px, so small jitters still count as
-			// taps.
-			if((GUI.Button(rect, string.Empty, "voidSkin") && !isDragging) || (rect.Contains(Event.current.mousePosition) && oldSwipeOffset < 30 && oldSwipeOffset > -30 && Input.GetMouseButtonUp(0)))
+			// A click is accepted either from the IMGUI button when no drag is active, or in the
+			// mouse release's own pass when the last swipe stayed within 30 px, so small jitters
+			// still count as taps and one tap acts once.
+			if((GUI.Button(rect, string.Empty, "voidSkin") && !isDragging) || (rect.Contains(Event.current.mousePosition) && oldSwipeOffset < 30 && oldSwipeOffset > -30 && Input.GetMouseButtonUp(0) && Event.current.type == EventType.MouseUp))
 			{
 				// Tapping a world beside the centre only scrolls one step toward it. Only tapping
 				// the centred, unlocked world that has levels opens its level grid.
@@ -522,7 +522,7 @@ public class WorldLevelPicker : MonoBehaviour
 				if (isAccessible)
 				{
 					// levelStyle lives in the shared skin, so its textures are set again for every
-					// button; the locked branch below also overwrites its hover state.
+					// button; the locked branch below sets its hover state on a copy.
 					customSkin.GetStyle("levelStyle").normal.background = umbrella;
 					customSkin.GetStyle("levelStyle").hover.background = umbrellaHover;
 				}
@@ -556,7 +556,7 @@ public class WorldLevelPicker : MonoBehaviour
 				}
 				else
 				{
-					tempStyleLevel = customSkin.GetStyle("levelStyle");
+					tempStyleLevel = new GUIStyle(customSkin.GetStyle("levelStyle"));
 					tempStyleLevel.hover.background = tempStyleLevel.normal.background;
 					tempStyleLevel.hover.textColor = tempStyleLevel.normal.textColor;
 					GUI.Box(buttonPosition, new GUIContent(string.Empty + (levelList[index].index+1), levelList[index].levelName), tempStyleLevel);
@@ -575,9 +575,9 @@ public class WorldLevelPicker : MonoBehaviour
 						GUI.DrawTexture(new Rect(i*scorePos.width/levelProgression.score.getAchievementsMax() + (scorePos.width/levelProgression.score.getAchievementsMax() - Screen.height*0.04f)/2, 0, Screen.height*0.04f, Screen.height*0.04f), fullStarTexture);
 					
 					Color oldColor = GUI.color;
-					// Empty stars are tinted grey, and the previous colour is restored so the fade
-					// alpha is kept.
-					GUI.color = new Color(0.6f, 0.6f, 0.6f);
+					// Empty stars are tinted grey at the fade's alpha, and the previous colour is
+					// restored afterwards.
+					GUI.color = new Color(0.6f, 0.6f, 0.6f, oldColor.a);
 					
 					for(int i = levelProgression.score.achievements; i < levelProgression.score.getAchievementsMax(); i++)
 						GUI.DrawTexture(new Rect(i*scorePos.width/levelProgression.score.getAchievementsMax() + (scorePos.width/levelProgression.score.getAchievementsMax() - Screen.height*0.04f)/2, 0, Screen.height*0.04f, Screen.height*0.04f), emptyStarTexture);

@@ -89,10 +89,11 @@ public class JokerTests : GameTest
 	public void ResolvePlacesAPickerPieceAtItsCorrectRotation()
 	{
 		ToFirstLevel();
-		PieceInformation piece = Picker[0];
+		PieceInformation[] before = Picker;
 		Game.jokerResolvePiece();
 		WaitFor(() => Level.getCurrentPlayedPieces().Length == 1);
-		Assert.Same(piece, Level.getCurrentPlayedPieces()[0]);
+		PieceInformation piece = Level.getCurrentPlayedPieces()[0];
+		Assert.Contains(piece, before);
 		Assert.Equal(piece.correctRotation, piece.newRotation);
 		Assert.DoesNotContain(piece, Picker);
 	}

@@ -71,6 +71,24 @@ public class PlayTests : GameTest
 		Assert.Contains(outer, Picker);
 		Assert.Equal(outer.initialRotation, outer.newRotation);
 		Assert.Equal(new[] { inner }, Level.getCurrentPlayedPieces());
+		// A selection that is not on the board leaves the board as it is.
+		Level.setSelectedPiece(outer, -1);
+		Level.removeSelectedPiece();
+		Assert.Equal(new[] { inner }, Level.getCurrentPlayedPieces());
+	}
+
+	[Fact]
+	public void AClickWherePlacedPiecesOverlapSelectsTheOneDrawnOnTop()
+	{
+		ToWorlds();
+		ToGrid(0);
+		ToLevel(0);
+		PieceInformation under = Place();
+		PieceInformation top = Place();
+		under.texture = top.texture;
+		Game.deselect();
+		Click(640 + 200, 360);
+		Assert.Same(top, Level.getSelectedPiece());
 	}
 
 	[Fact]

@@ -53,6 +53,19 @@ public class ScoreTests : GameTest
 		Assert.Equal(0, score.achievements);
 	}
 
+	[Fact]
+	public void APieceThatStartsRightNeedsNoTurnSoABestRunGetsTheWholeRotationBonus()
+	{
+		ToWorlds();
+		Score(0, 0, 1);
+		ToGrid(0);
+		ToLevel(2);
+		Assert.Contains(Level.getPieces(), piece => piece.initialRotation == 0);
+		Solve();
+		ScoreAchieved score = Player.getCurrentLevelScore();
+		Assert.Equal(score.maxRotPoints, score.achievedRotPoints);
+	}
+
 	[Theory]
 	[InlineData(199, 1)]
 	[InlineData(201, 2)]

@@ -49,6 +49,12 @@ public class SliderTests : GameTest
 		Frames(61);
 		Assert.Equal("Boats and waves", Find("miniWorldName").text);
 		Assert.Equal("Level 4 : Harbour 4", Find("miniSubName").text);
+		Assert.Null(GameObject.Find("level_0_0(Clone)"));
+		// Tapping the picture beside the centred one slides to it and opens nothing.
+		Click(100, Engine.drawn.Last(d => d.texture == "picture_0_0").centre.y);
+		Frames(61);
+		Assert.Equal("Level 1 : Garden 1", Find("miniSubName").text);
+		Assert.False(Shown("blackTexture"));
 	}
 
 	[Fact]

@@ -42,6 +42,16 @@ public class WorldPickerTests : GameTest
 	}
 
 	[Fact]
+	public void TappingTheNextWorldOnlyScrollsToIt()
+	{
+		ToWorlds();
+		Click(Find("voidSkin").rect.x + 640 + 50, 288);
+		Frames(60);
+		Assert.Equal("The Harbour", Find("worldName").text);
+		Assert.Null(Find("levelStyle"));
+	}
+
+	[Fact]
 	public void BackReturnsToTheMenu()
 	{
 		ToWorlds();

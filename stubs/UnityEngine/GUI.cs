@@ -81,6 +81,19 @@ namespace UnityEngine
 		public GUIStyleState hover = new GUIStyleState();
 		public RectOffset margin = new RectOffset();
 
+		public GUIStyle()
+		{
+		}
+
+		/// <summary>A copy with states and margin of its own.</summary>
+		public GUIStyle(GUIStyle other)
+		{
+			name = other.name;
+			normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
+			hover = new GUIStyleState { background = other.hover.background, textColor = other.hover.textColor };
+			margin = new RectOffset { left = other.margin.left, right = other.margin.right, top = other.margin.top, bottom = other.margin.bottom };
+		}
+
 		// A style named in a call is looked up in the current skin.
 		public static implicit operator GUIStyle(string name)
 		{
