@@ -1,6 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Holds the loaded level for the game screen and decides where play goes after a level ends,
 /// either the next level or back to the world picker.
@@ -112,7 +109,7 @@ public class CalcomaniaController : UnityEngine.MonoBehaviour
 		{
 			// On the last level of a world nothing happens here, and the game screen stays as it
 			// is.
-			if ((currentLevelIndex + 1) < Extensions.get_length(currentWorld.levelShortcutInfo))
+			if ((currentLevelIndex + 1) < currentWorld.levelShortcutInfo.Length)
 			{
 				if ((currentLevelIndex + 1) < 6)
 				{
@@ -182,7 +179,7 @@ public class CalcomaniaController : UnityEngine.MonoBehaviour
 		{
 			// Advances only if a next level exists, its difficulty is open, and the current
 			// difficulty step is not yet finished in every world.
-			if ((currentLevelIndex + 1) < Extensions.get_length(currentWorld.levelShortcutInfo) && playerData.hasAccessToDifficultLevel(currentWorld.index, currentLevelIndex + 1) && !playerData.hasFinishedDifficultyStep(((int) currentWorld.levelShortcutInfo[currentLevelIndex].difficulty)))
+			if ((currentLevelIndex + 1) < currentWorld.levelShortcutInfo.Length && playerData.hasAccessToDifficultLevel(currentWorld.index, currentLevelIndex + 1) && !playerData.hasFinishedDifficultyStep(((int) currentWorld.levelShortcutInfo[currentLevelIndex].difficulty)))
 			{
 				playerData.setCurrentLevel((currentLevelIndex + 1));
 				gatherData();

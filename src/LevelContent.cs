@@ -1,6 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// One playable level: its pieces, the pieces already placed on the board, the current selection
 /// and whether the level is cleared.
@@ -29,8 +26,8 @@ public class LevelContent : UnityEngine.MonoBehaviour
 
 	public virtual UnityEngine.Texture2D[] getThumbnailsContent()
 	{
-		UnityEngine.Texture2D[] initTable = new UnityEngine.Texture2D[Extensions.get_length(pieces)];
-		for (int index = 0; index < Extensions.get_length(initTable); index++)
+		UnityEngine.Texture2D[] initTable = new UnityEngine.Texture2D[pieces.Length];
+		for (int index = 0; index < initTable.Length; index++)
 		{
 			initTable[index] = pieces[index].thumbnailContent;
 		}
@@ -41,7 +38,7 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	{
 		// Returns null for an index past the end rather than throwing; a negative index still
 		// throws.
-		return ((Extensions.get_length(pieces) <= index || pieces[index] == null)) ? null : pieces[index];
+		return ((pieces.Length <= index || pieces[index] == null)) ? null : pieces[index];
 	}
 
 	public virtual PieceInformation[] getCurrentPlayedPieces()
@@ -60,12 +57,12 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void addCurrentPlayedPiece(PieceInformation piece)
 	{
-		PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) + 1];
-		for (int index = 0; index < Extensions.get_length(currentPlayedPieces); index++)
+		PieceInformation[] newTable = new PieceInformation[currentPlayedPieces.Length + 1];
+		for (int index = 0; index < currentPlayedPieces.Length; index++)
 		{
 			newTable[index] = currentPlayedPieces[index];
 		}
-		newTable[Extensions.get_length(newTable) - 1] = piece;
+		newTable[newTable.Length - 1] = piece;
 		lastPlayedPiece = piece.index;
 		currentPlayedPieces = newTable;
 	}
@@ -77,7 +74,7 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	public virtual int setSelectedPiece(PieceInformation piece, int index)
 	{
 		int ret = 0;
-		ret = (RuntimeServices.EqualityOperator(piece, selectedPiece)) ? 0 : 1;
+		ret = (piece == selectedPiece) ? 0 : 1;
 		selectedPiece = piece;
 		currentIndexDragged = index;
 		return ret;
@@ -92,15 +89,15 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	{
 		if (selectedPiece != null)
 		{
-			if (Extensions.get_length(currentPlayedPieces) > 0)
+			if (currentPlayedPieces.Length > 0)
 			{
 				// The new array is one shorter when the selected piece is in the list, and keeps
 				// every piece when it is not.
-				PieceInformation[] newTable = new PieceInformation[Extensions.get_length(currentPlayedPieces) - (System.Array.IndexOf(currentPlayedPieces, selectedPiece) >= 0 ? 1 : 0)];
+				PieceInformation[] newTable = new PieceInformation[currentPlayedPieces.Length - (System.Array.IndexOf(currentPlayedPieces, selectedPiece) >= 0 ? 1 : 0)];
 				int indexArray = 0;
-				for (int index = 0; index < Extensions.get_length(currentPlayedPieces); index++)
+				for (int index = 0; index < currentPlayedPieces.Length; index++)
 				{
-					if (!RuntimeServices.EqualityOperator(currentPlayedPieces[index], selectedPiece))
+					if (currentPlayedPieces[index] != selectedPiece)
 					{
 						newTable[indexArray] = currentPlayedPieces[index];
 						indexArray += 1;
@@ -152,7 +149,7 @@ public class LevelContent : UnityEngine.MonoBehaviour
 		pieceRemoved = null;
 		currentIndexDragged = -1;
 		// Restores each piece to its starting rotation and renumbers it to match its array slot.
-		for (int index = 0; index < Extensions.get_length(pieces); index++)
+		for (int index = 0; index < pieces.Length; index++)
 		{
 			pieces[index].newRotation = pieces[index].initialRotation;
 			pieces[index].setIndex(index);

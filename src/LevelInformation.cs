@@ -1,6 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Fixed data for a level, edited on the prefab.
 /// </summary>

@@ -1,6 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// Light entry for a level: the prefab to load and its difficulty, without loading the level
 /// itself.

@@ -1,7 +1,5 @@
 using System.Collections;
 using System.IO;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [System.Serializable]
 public class LanguageInformation
@@ -48,19 +46,19 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual bool LoadLanguage(string locFileName)
 	{
-		string fileToLoad = RuntimeServices.op_Addition("Languages/", locFileName);
+		string fileToLoad = "Languages/" + locFileName;
 		// The chosen language is recorded even when the file is missing and false is returned.
 		chosenLanguage = locFileName;
 		var languageFile = (UnityEngine.TextAsset) UnityEngine.Resources.Load(fileToLoad, typeof(UnityEngine.TextAsset));
 		if ((languageFile == null))
 		{
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(fileToLoad, " file not found."));
+			UnityEngine.Debug.Log(fileToLoad + " file not found.");
 			// GetText still needs a table, which then knows no key.
-			if (RuntimeServices.EqualityOperator(textTable, null))
+			if (textTable == null)
 				textTable = new Hashtable();
 			return false;
 		}
-		if (RuntimeServices.EqualityOperator(textTable, null))
+		if (textTable == null)
 		{
 			textTable = new Hashtable();
 		}
@@ -91,7 +89,7 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 	{
 		// Gives an empty string until the main menu has finished its external load, and null for
 		// an unknown key after that.
-		return !mainMenuLoaded ? string.Empty : (string) RuntimeServices.Coerce(textTable[key], typeof(string));
+		return !mainMenuLoaded ? string.Empty : (string) textTable[key];
 	}
 
 	public virtual void Start()

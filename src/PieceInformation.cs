@@ -1,6 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
-
 /// <summary>
 /// State of a single piece. Rotations are in degrees, and startRotation uses -1 to mean it has not
 /// been set.

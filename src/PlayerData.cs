@@ -1,5 +1,3 @@
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 using System;
 
 /// <summary>
@@ -57,20 +55,20 @@ public class PlayerData : UnityEngine.MonoBehaviour
 			levelUnlocked[0] = true;
 			levelUnlocked[1] = false;
 			levelUnlocked[2] = false;
-			listLength = (worldsPrefab != null) ? Extensions.get_length(worldsPrefab.worldsAssets) : 0;
+			listLength = (worldsPrefab != null) ? worldsPrefab.worldsAssets.Length : 0;
 			worldProgression = new WorldProgression[listLength];
 			for (int i = 0; i < listLength; i++)
 			{
-				worldProgression[i] = new WorldProgression(Extensions.get_length(worldsPrefab.worldsAssets[i].levelShortcutInfo));
+				worldProgression[i] = new WorldProgression(worldsPrefab.worldsAssets[i].levelShortcutInfo.Length);
 			}
-			if (!RuntimeServices.EqualityOperator(worldProgression, null) && Extensions.get_length(worldProgression) > 0)
+			if (worldProgression != null && worldProgression.Length > 0)
 			{
 				// Only the first world is open on a fresh start, until saved data says otherwise.
 				worldProgression[0].setAccess(true);
 			}
 			initialized = true;
 			// Save files go in a folder under the user's Documents on desktop builds.
-			string folderPath = RuntimeServices.op_Addition(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "/melvedor/Shadomania");
+			string folderPath = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/melvedor/Shadomania";
 			EasySave.osxDataPath = folderPath;
 			EasySave.windowsDataPath = folderPath;
 			EasySave.encryptionOn = true;
@@ -152,7 +150,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		// Floor of random times 2.9 gives 0 to 2 for any of the three jokers. With an empty picker
 		// 1.9 gives only 0 or 1, which leaves out ResolvePiece.
 		float randomValue = 2.9f;
-		if (Extensions.get_length(((PickerArea) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(PickerArea)))).getPiecesInPicker()) == 0)
+		if (((PickerArea) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(PickerArea)))).getPiecesInPicker().Length == 0)
 		{
 			randomValue = 1.9f;
 		}
@@ -183,20 +181,20 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		// options is [sound on = 1, joker count]; loadProgression needs exactly two entries.
 		EasySave.save(new int[]{((((UnityEngine.AudioSource) (UnityEngine.GameObject.Find("AudioSfxSource")).GetComponent(typeof(UnityEngine.AudioSource))).mute) ? 0 : 1), nbJokers}, "options", EasySave.Mode.Off);
 		EasySave.saveString(((LocalizationManager) ((UnityEngine.GameObject.Find("LocalizationManager")).GetComponent(typeof(LocalizationManager)))).chosenLanguage, "language", EasySave.Mode.Off);
-		for (int worldNumber = 0; worldNumber < Extensions.get_length(worldProgression); worldNumber++)
+		for (int worldNumber = 0; worldNumber < worldProgression.Length; worldNumber++)
 		{
 			// Each world saves [world score, access flag] plus parallel arrays of level scores and
 			// achievements, all keyed by world number.
-			EasySave.save(new int[]{worldProgression[worldNumber].worldScore, (!worldProgression[worldNumber].access) ? 0 : 1}, RuntimeServices.op_Addition("worldaccess", (object) worldNumber), EasySave.Mode.Off);
-			int[] scores = new int[Extensions.get_length(worldProgression[worldNumber].levelScores)];
-			int[] levelAchievements = new int[Extensions.get_length(worldProgression[worldNumber].levelScores)];
-			for (int levelNumber = 0; levelNumber < Extensions.get_length(worldProgression[worldNumber].levelScores); levelNumber++)
+			EasySave.save(new int[]{worldProgression[worldNumber].worldScore, (!worldProgression[worldNumber].access) ? 0 : 1}, "worldaccess" + worldNumber, EasySave.Mode.Off);
+			int[] scores = new int[worldProgression[worldNumber].levelScores.Length];
+			int[] levelAchievements = new int[worldProgression[worldNumber].levelScores.Length];
+			for (int levelNumber = 0; levelNumber < worldProgression[worldNumber].levelScores.Length; levelNumber++)
 			{
 				scores[levelNumber] = worldProgression[worldNumber].levelScores[levelNumber].score.achievedLevelScore;
 				levelAchievements[levelNumber] = worldProgression[worldNumber].levelScores[levelNumber].score.achievements;
 			}
-			EasySave.save(scores, RuntimeServices.op_Addition("worldscores", (object) worldNumber), EasySave.Mode.Off);
-			EasySave.save(levelAchievements, RuntimeServices.op_Addition("worldachievements", (object) worldNumber), EasySave.Mode.Off);
+			EasySave.save(scores, "worldscores" + worldNumber, EasySave.Mode.Off);
+			EasySave.save(levelAchievements, "worldachievements" + worldNumber, EasySave.Mode.Off);
 		}
 	}
 
@@ -206,7 +204,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		if (EasySave.fileExists("options"))
 		{
 			int[] jokersData = (int[]) EasySave.loadIntArray("options");
-			if (!RuntimeServices.EqualityOperator(jokersData, null) && Extensions.get_length(jokersData) == 2)
+			if (jokersData != null && jokersData.Length == 2)
 			{
 				nbJokers = jokersData[1];
 				optionsLoaded = true;
@@ -243,7 +241,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 			// menu lists it; otherwise the default stays.
 			string tempLang = ((UnityEngine.SystemLanguage) UnityEngine.Application.systemLanguage).ToString().ToLower();
 			var indexLanguage = ((MainMenu) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(MainMenu)))).languages;
-			for (int index = 0; index < Extensions.get_length(indexLanguage); index++)
+			for (int index = 0; index < indexLanguage.Length; index++)
 			{
 				if (indexLanguage[index].identifier == tempLang)
 				{
@@ -252,24 +250,24 @@ public class PlayerData : UnityEngine.MonoBehaviour
 				}
 			}
 		}
-		for (int worldNumber = 0; worldNumber < Extensions.get_length(worldProgression); worldNumber++)
+		for (int worldNumber = 0; worldNumber < worldProgression.Length; worldNumber++)
 		{
-			if (EasySave.fileExists(RuntimeServices.op_Addition("worldaccess", (object) worldNumber)))
+			if (EasySave.fileExists("worldaccess" + worldNumber))
 			{
-				int[] tempWorldData = (int[]) EasySave.loadIntArray(RuntimeServices.op_Addition("worldaccess", (object) worldNumber));
-				if (!RuntimeServices.EqualityOperator(tempWorldData, null) && Extensions.get_length(tempWorldData) == 2)
+				int[] tempWorldData = (int[]) EasySave.loadIntArray("worldaccess" + worldNumber);
+				if (tempWorldData != null && tempWorldData.Length == 2)
 				{
 					worldProgression[worldNumber].worldScore = tempWorldData[0];
 					worldProgression[worldNumber].access = tempWorldData[1] == 1;
 				}
 			}
-			if (EasySave.fileExists(RuntimeServices.op_Addition("worldscores", (object) worldNumber)))
+			if (EasySave.fileExists("worldscores" + worldNumber))
 			{
-				var scores = (int[]) EasySave.loadIntArray(RuntimeServices.op_Addition("worldscores", (object) worldNumber));
-				var scoresAchievements = (int[]) EasySave.loadIntArray(RuntimeServices.op_Addition("worldachievements", (object) worldNumber));
+				var scores = (int[]) EasySave.loadIntArray("worldscores" + worldNumber);
+				var scoresAchievements = (int[]) EasySave.loadIntArray("worldachievements" + worldNumber);
 				// The loaded arrays are assumed to be no longer than the world's current level
 				// list and the same length as each other.
-				for (int levelNumber = 0; levelNumber < Extensions.get_length(scores); levelNumber++)
+				for (int levelNumber = 0; levelNumber < scores.Length; levelNumber++)
 				{
 					worldProgression[worldNumber].levelScores[levelNumber].score.achievedLevelScore = scores[levelNumber];
 					worldProgression[worldNumber].levelScores[levelNumber].score.achievements = scoresAchievements[levelNumber];
@@ -355,7 +353,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 	public virtual bool hasAccessToDifficultLevel(int world, int level)
 	{
 		var difficult = worldsPrefab.worldsAssets[world].levelShortcutInfo[level].difficulty;
-		return hasAccessToDifficulty(UnityBuiltins.parseInt((int) difficult));
+		return hasAccessToDifficulty((int) difficult);
 	}
 
 	public virtual bool hasAccessToDifficulty(int diff)
@@ -372,14 +370,13 @@ public class PlayerData : UnityEngine.MonoBehaviour
 	public virtual bool hasFinishedDifficultyStep(int diff)
 	{
 		int world = 0;
-		while (world < Extensions.get_length(worldProgression))
+		while (world < worldProgression.Length)
 		{
-			var arr = (UnityScript.Lang.Array) worldsPrefab.worldsAssets[world].levelShortcutInfo;
-			for (int i = 0; i < arr.length; i++)
+			var levels = worldsPrefab.worldsAssets[world].levelShortcutInfo;
+			for (int i = 0; i < levels.Length; i++)
 			{
-				var nbLev = arr[i];
-				var level = (LevelShortcutInfo) RuntimeServices.Coerce(nbLev, typeof(LevelShortcutInfo));
-				if (UnityBuiltins.parseInt((int) level.difficulty) == diff)
+				var level = levels[i];
+				if ((int) level.difficulty == diff)
 				{
 					// Uses level.index rather than the loop position, so each entry's index must
 					// match its place in the world's score list.
@@ -419,9 +416,9 @@ public class PlayerData : UnityEngine.MonoBehaviour
 	public virtual UnityScript.Lang.Array getAchievedLevels()
 	{
 		UnityScript.Lang.Array table = new UnityScript.Lang.Array();
-		for (int w = 0; w < Extensions.get_length(worldsPrefab.worldsAssets); w++)
+		for (int w = 0; w < worldsPrefab.worldsAssets.Length; w++)
 		{
-			for (int l = 0; l < Extensions.get_length(worldsPrefab.worldsAssets[w].levelShortcutInfo); l++)
+			for (int l = 0; l < worldsPrefab.worldsAssets[w].levelShortcutInfo.Length; l++)
 			{
 				if (getScoreLevel(w, l) > 0)
 				{
@@ -438,9 +435,9 @@ public class PlayerData : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual int getWorldName(string levelName)
 	{
-		for (int index1 = 0; index1 < Extensions.get_length(worldsPrefab.worldsAssets); index1++)
+		for (int index1 = 0; index1 < worldsPrefab.worldsAssets.Length; index1++)
 		{
-			for (int index2 = 0; index2 < Extensions.get_length(worldsPrefab.worldsAssets[index1].levelShortcutInfo); index2++)
+			for (int index2 = 0; index2 < worldsPrefab.worldsAssets[index1].levelShortcutInfo.Length; index2++)
 			{
 				if (worldsPrefab.worldsAssets[index1].levelShortcutInfo[index2].levelName == levelName)
 				{

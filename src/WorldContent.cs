@@ -1,6 +1,4 @@
 using System.Collections;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// A themed world. Its index drives sorting, the localization keys and save slots.
@@ -32,12 +30,12 @@ public class WorldContent : IComparer
 	{
 		// Key is built from the index, e.g. index 2 gives "WORLD_2_NAME". This needs a scene
 		// object named LocalizationManager.
-		return ((LocalizationManager) ((UnityEngine.GameObject.Find("LocalizationManager")).GetComponent(typeof(LocalizationManager)))).GetText(RuntimeServices.op_Addition(RuntimeServices.op_Addition("WORLD_", (object) index), "_NAME"));
+		return ((LocalizationManager) ((UnityEngine.GameObject.Find("LocalizationManager")).GetComponent(typeof(LocalizationManager)))).GetText("WORLD_" + index + "_NAME");
 	}
 
 	public virtual string getWorldSubTitle()
 	{
-		return ((LocalizationManager) ((UnityEngine.GameObject.Find("LocalizationManager")).GetComponent(typeof(LocalizationManager)))).GetText(RuntimeServices.op_Addition(RuntimeServices.op_Addition("WORLD_", (object) index), "_SUBTITLE"));
+		return ((LocalizationManager) ((UnityEngine.GameObject.Find("LocalizationManager")).GetComponent(typeof(LocalizationManager)))).GetText("WORLD_" + index + "_SUBTITLE");
 	}
 
 	public virtual void Main()

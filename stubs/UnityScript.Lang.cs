@@ -1,18 +1,10 @@
 // Small working replacement of the script runtime's UnityScript.Lang helpers that the game's
-// converted scripts call: array length, the dynamic Array and the parse built-ins.
+// converted scripts call: the dynamic Array and the parse built-ins.
 using System;
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
 {
-	public static class Extensions
-	{
-		public static int get_length(System.Array array)
-		{
-			return array.Length;
-		}
-	}
-
 	/// <summary>A dynamic array of objects that grows when a slot past its end is set.</summary>
 	public class Array
 	{
@@ -68,11 +60,6 @@ namespace UnityScript.Lang
 
 	public static class UnityBuiltins
 	{
-		public static int parseInt(int value)
-		{
-			return value;
-		}
-
 		/// <summary>Text that is not a number reads as 0.</summary>
 		public static int parseInt(string value)
 		{
