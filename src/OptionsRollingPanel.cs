@@ -151,7 +151,7 @@ public class OptionsRollingPanel : MonoBehaviour
 					if(GUI.Button(retryButtonRect,new GUIContent("",retryButtonTooltipText), "retryButton"))
 					{
 						disappear();
-						( (CalcomaniaController)GameObject.Find("CalcomaniaController").GetComponent(typeof(CalcomaniaController) ) as CalcomaniaController).resetCurrentLevel();
+						( (CalcomaniaController)GameObject.Find("CalcomaniaController").GetComponent(typeof(CalcomaniaController) )).resetCurrentLevel();
 						( GetComponent("EngineGUI") as EngineGUI ).resetEngine();
 					}
 					else if(GUI.Button(levelSelectionButtonRect,new GUIContent("",levelSelectionButtonTooltipText), "levelSelectionButton"))

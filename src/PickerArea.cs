@@ -76,8 +76,8 @@ public class PickerArea : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		levelController = ( ( CalcomaniaController )( object )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) );
-		scoringController = ( ( ScoringController )( object )GameObject.Find( "Main Camera" ).GetComponent( typeof( ScoringController ) ) );
+		levelController = ( ( CalcomaniaController )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) );
+		scoringController = ( ( ScoringController )GameObject.Find( "Main Camera" ).GetComponent( typeof( ScoringController ) ) );
 		// The play area is a centred square with sides of 0.75 × screen height. For example, on a
 		// 1024×768 screen the side is 576, x is 224 and y is 96.
 		playArea = new Rect( ( Screen.width / 2 ) - ( ( Screen.height * 0.75f ) / 2 ), ( Screen.height / 2 ) - ( ( Screen.height * 0.75f ) / 2 ), Screen.height * 0.75f, Screen.height * 0.75f );
@@ -433,9 +433,9 @@ public class PickerArea : MonoBehaviour
 	{
 		// When the controller's level content changes, the thumbnail rects are rebuilt, the played
 		// pieces are cleared and the picker is refilled.
-		if( ( currentlevelContent == null || currentlevelContent != ( ( CalcomaniaController )( object )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) as CalcomaniaController ).getLevelContent() ) )
+		if( ( currentlevelContent == null || currentlevelContent != ( ( CalcomaniaController )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) ).getLevelContent() ) )
 		{
-			currentlevelContent = ( ( CalcomaniaController )( object )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) as CalcomaniaController ).getLevelContent();
+			currentlevelContent = ( ( CalcomaniaController )GameObject.Find( "CalcomaniaController" ).GetComponent( typeof( CalcomaniaController ) ) ).getLevelContent();
 			thumbs = currentlevelContent.getThumbnailsContent();
 			rectArray = new Array( thumbs.Length );
 			for( var i = 0; ( i < thumbs.Length ); i++ )

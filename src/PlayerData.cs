@@ -203,7 +203,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		bool optionsLoaded = false;
 		if (EasySave.fileExists("options"))
 		{
-			int[] jokersData = (int[]) EasySave.loadIntArray("options");
+			int[] jokersData = EasySave.loadIntArray("options");
 			if (jokersData != null && jokersData.Length == 2)
 			{
 				nbJokers = jokersData[1];
@@ -213,7 +213,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		if (EasySave.fileExists("sound"))
 		{
 			// sound is written by EngineGUI.toggleSoundOn, which mutes both sources.
-			int sound = (int) EasySave.loadInt("sound");
+			int sound = EasySave.loadInt("sound");
 			bool b = sound == 1;
 			((UnityEngine.AudioSource) (UnityEngine.GameObject.Find("AudioSfxSource")).GetComponent(typeof(UnityEngine.AudioSource))).mute = !b;
 			((UnityEngine.AudioSource) (UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(UnityEngine.AudioSource))).mute = !b;
@@ -229,7 +229,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		}
 		if (EasySave.fileExists("language"))
 		{
-			string tempSavedData = (string) EasySave.loadString("language");
+			string tempSavedData = EasySave.loadString("language");
 			if (tempSavedData != string.Empty)
 			{
 				savedLanguage = tempSavedData;
@@ -239,7 +239,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		{
 			// With no saved language the system language is used, lower-cased, but only if the
 			// menu lists it; otherwise the default stays.
-			string tempLang = ((UnityEngine.SystemLanguage) UnityEngine.Application.systemLanguage).ToString().ToLower();
+			string tempLang = UnityEngine.Application.systemLanguage.ToString().ToLower();
 			var indexLanguage = ((MainMenu) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(MainMenu)))).languages;
 			for (int index = 0; index < indexLanguage.Length; index++)
 			{
@@ -254,7 +254,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 		{
 			if (EasySave.fileExists("worldaccess" + worldNumber))
 			{
-				int[] tempWorldData = (int[]) EasySave.loadIntArray("worldaccess" + worldNumber);
+				int[] tempWorldData = EasySave.loadIntArray("worldaccess" + worldNumber);
 				if (tempWorldData != null && tempWorldData.Length == 2)
 				{
 					worldProgression[worldNumber].worldScore = tempWorldData[0];
@@ -263,8 +263,8 @@ public class PlayerData : UnityEngine.MonoBehaviour
 			}
 			if (EasySave.fileExists("worldscores" + worldNumber))
 			{
-				var scores = (int[]) EasySave.loadIntArray("worldscores" + worldNumber);
-				var scoresAchievements = (int[]) EasySave.loadIntArray("worldachievements" + worldNumber);
+				var scores = EasySave.loadIntArray("worldscores" + worldNumber);
+				var scoresAchievements = EasySave.loadIntArray("worldachievements" + worldNumber);
 				// The loaded arrays are assumed to be no longer than the world's current level
 				// list and the same length as each other.
 				for (int levelNumber = 0; levelNumber < scores.Length; levelNumber++)
