@@ -349,21 +349,14 @@ public class EngineGUI : MonoBehaviour {
 		bool hoverPiece = false;
 		for (int i = currentPlayed.Length - 1; i >= 0 && !hoverPiece; i--) {
 			if (currentPlayed [i] != null) {
-				float posX = pos.x;
-				float posY = pos.y;
-				float playAreaX = playArea.x;
-				float playAreaY = playArea.y;
-				float playAreaWidth = playArea.width;
-				float playAreaHeight = playArea.height;
-
 				int textureWidth = currentPlayed [i].texture.width;
 				int textureHeight = currentPlayed [i].texture.height;
 
 				// This maps the click from screen space into texel space, and flips Y because
 				// screen Y grows downward while texture Y grows upward. With a 400 px play area
 				// and a 512 px texture, a click 200 px in lands on texel 256, the centre.
-				float newPosX = (posX - playAreaX) * textureWidth / playAreaWidth;
-				float newPosY = textureHeight - ((posY - playAreaY) * textureHeight / playAreaHeight);
+				float newPosX = (pos.x - playArea.x) * textureWidth / playArea.width;
+				float newPosY = textureHeight - ((pos.y - playArea.y) * textureHeight / playArea.height);
 
 				float translatedX = newPosX - textureWidth / 2;
 				float translatedY = newPosY - textureHeight / 2;
@@ -531,9 +524,8 @@ public class EngineGUI : MonoBehaviour {
 			c.a = opacity;
 			GUI.color = c;
 			GUI.Label (playArea, localizationManager.GetText("LEVEL") + " " + currentlevelContent.information.number + " : " + currentlevelContent.information.title, "bigLevelTitle");
-			float newOpacity = oldOpacity;
 			c = GUI.color;
-			c.a = newOpacity;
+			c.a = oldOpacity;
 			GUI.color = c;
 		} else if (displayBigTitleStartTime != -1)
 			displayBigTitleStartTime = -1;
@@ -555,15 +547,8 @@ public class EngineGUI : MonoBehaviour {
 			for (int i = 0; i < currentPlayed.Length; i++) {
 
 				if (currentPlayed [i] != null) {
-					// This sets equals only when a piece is selected and is the same piece as this
-					// one. The checks go in steps so currentSelectedPiece.Equals is never called
-					// on null.
-					object current = currentPlayed [i];
-					if (current != null)
-						current = currentSelectedPiece;
-					if (current != null)
-						current = currentSelectedPiece.Equals (currentPlayed [i]);
-					bool equals = current != null && (bool)current;
+					// equals is set only when a piece is selected and is the same piece as this one.
+					bool equals = currentSelectedPiece != null && currentSelectedPiece.Equals (currentPlayed [i]);
 					if (equals && selectionOnFront)
 						continue;
 					if (currentPlayed [i] != null) {
@@ -636,9 +621,8 @@ public class EngineGUI : MonoBehaviour {
 				if (selectionBorderWidth > 0) {
 					GUI.color = selectionBorderColor;
 					if (newOpacity != -1) {
-						float opacity = newOpacity;
 						Color c = GUI.color;
-						c.a = opacity;
+						c.a = newOpacity;
 						GUI.color = c;
 					}
 					GUI.DrawTexture (new Rect (playAreaDim.x - selectionBorderWidth, playAreaDim.y, playAreaDim.width, playAreaDim.height), currentSelectedPiece.texture);
@@ -653,9 +637,8 @@ public class EngineGUI : MonoBehaviour {
 				} else 
 					GUI.color = selectionBackgroundColor;
 				if (newOpacity != -1) {
-					float opacity = newOpacity;
 					Color c = GUI.color;
-					c.a = opacity;
+					c.a = newOpacity;
 					GUI.color = c;
 				} 				
 				GUI.DrawTexture (playAreaDim, currentSelectedPiece.texture);
@@ -794,18 +777,14 @@ public class EngineGUI : MonoBehaviour {
 				cacheTexture);
 		}		
 
-		float screenAlpha = textureScoreAlpha;
-		Color oldColor = GUI.color;
-		Color newColor = oldColor;
-		newColor.a = screenAlpha;
+		Color newColor = GUI.color;
+		newColor.a = textureScoreAlpha;
 		GUI.color = newColor;
 		GUI.DrawTexture (new Rect (0, 0, scoreScreenArea.width, scoreScreenArea.height), scoreScreenTexture);
 		GUI.DrawTexture(new Rect(Screen.width/2-Screen.width*0.25f/2, Screen.height*0.05f, Screen.width* 0.25f, Screen.width* 0.25f/3.84f), calcoLogo);
 		GUI.BeginGroup (scoreScreenArea);
-		float alpha = textureScoreAlpha;
-		Color old = GUI.color;
-		Color newAlpha = old;
-		newAlpha.a = alpha;
+		Color newAlpha = GUI.color;
+		newAlpha.a = textureScoreAlpha;
 		GUI.color = newAlpha;
 
 		GUI.Button (
@@ -844,9 +823,8 @@ public class EngineGUI : MonoBehaviour {
 				if(currentStar >= i) {
 					Rect star = new Rect(boxSpace*(i+1)-boxSpace/2-boxSide/2,0, Screen.height*0.06f, Screen.height*0.06f);
 					if(scoreFadeAndScale != -1 && currentStar == i) {
-						float opacity = fadeAndScaleOpacity;
 						Color c = GUI.color;
-						c.a = opacity;
+						c.a = fadeAndScaleOpacity;
 						GUI.color = c;
 					}
 					GUI.DrawTexture(star, i>=playerData.getCurrentLevelAchievements() ? starTextureEmpty : starTexture);
@@ -855,9 +833,8 @@ public class EngineGUI : MonoBehaviour {
 			
 			GUI.EndGroup();
 		}
-		float keepOpacity = oldAlpha;
 		Color c2 = GUI.color;
-		c2.a = keepOpacity;
+		c2.a = oldAlpha;
 		GUI.color = c2;
 
 		GUI.EndGroup ();
@@ -937,11 +914,8 @@ public class EngineGUI : MonoBehaviour {
 
 		}
 
-		float scoreTextureAlpha = 1f;
-
-		Color oldScoreTextureColor = GUI.color;
-		Color newScoreTextureColor = oldScoreTextureColor;
-		newScoreTextureColor.a = scoreTextureAlpha;
+		Color newScoreTextureColor = GUI.color;
+		newScoreTextureColor.a = 1f;
 		GUI.color = newScoreTextureColor;
 
 		GUI.DrawTexture (scoreFinalTextureRect, currentlevelContent.information.finalTexture);				

@@ -73,8 +73,7 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual int setSelectedPiece(PieceInformation piece, int index)
 	{
-		int ret = 0;
-		ret = (piece == selectedPiece) ? 0 : 1;
+		int ret = (piece == selectedPiece) ? 0 : 1;
 		selectedPiece = piece;
 		currentIndexDragged = index;
 		return ret;

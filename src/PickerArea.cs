@@ -114,9 +114,8 @@ public class PickerArea : MonoBehaviour
 			}
 			
 			// Alpha is restored to 1 so that GUI drawn after this component is not left faded.
-			var fullAlpha  = 1f;
 			var color  = GUI.color;
-			color.a = fullAlpha;
+			color.a = 1f;
 			GUI.color = color;
 		}
 	}
@@ -247,7 +246,6 @@ public class PickerArea : MonoBehaviour
 			if( !( ( ( Time.time - pickerPieceDraggingLapse ) < 0.15f ) ) )
 			{
 				dragPiece = true;
-				var rect  = ( Rect )rectArray[localIndex]  ;
 				currentDragRect = new Rect( ( Event.current.mousePosition.x - ( thumbDim / 2 ) ), ( Event.current.mousePosition.y - ( thumbDim / 2 ) ), thumbDim, thumbDim );
 			}
 		}

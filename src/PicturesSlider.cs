@@ -374,10 +374,7 @@ public class PicturesSlider : MonoBehaviour
 		
 		// ReadPixels copies the area scaledRect covers on screen into the new texture. Waiting for
 		// the end of the frame above lets the full-screen picture be fully rendered first.
-		float width=scaledRect.width;
-		float height=scaledRect.height;
-		
-		Texture2D tex=new Texture2D((int)width,(int)height,TextureFormat.RGB24, false);
+		Texture2D tex=new Texture2D((int)scaledRect.width,(int)scaledRect.height,TextureFormat.RGB24, false);
 		
 		tex.ReadPixels(scaledRect, 0, 0);
 		tex.Apply();
@@ -546,17 +543,15 @@ public class PicturesSlider : MonoBehaviour
             else
             {
                 rect = new Rect(i * Screen.width, Screen.height * .5f - Screen.width / 1.77f / 2, Screen.width, Screen.width / 1.77f);
-                float fadeAlpha = .5f;
                 Color oldColor = GUI.color;
-                oldColor.a = fadeAlpha;
+                oldColor.a = .5f;
                 GUI.color = oldColor;
             }
 			
 			GUI.DrawTexture(rect,currentTextureList[i]);
 			
-			float oldAlphaAltBis=oldAlphaAlt;
 			Color oldColorAlt=GUI.color;
-			oldColorAlt.a=oldAlphaAltBis;
+			oldColorAlt.a=oldAlphaAlt;
 			GUI.color=oldColorAlt;
 			
 			//Click sur une image

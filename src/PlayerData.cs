@@ -96,10 +96,9 @@ public class PlayerData : UnityEngine.MonoBehaviour
 
 	public virtual void setCurrentLevelScore(ScoreAchieved score)
 	{
-		bool newScore = false;
 		// Compares against the best score stored for this level; only a higher score is saved.
 		WorldProgression wp = worldProgression[worldChosen];
-		newScore = wp.levelScores[levelChosen].score.achievedLevelScore < score.achievedLevelScore;
+		bool newScore = wp.levelScores[levelChosen].score.achievedLevelScore < score.achievedLevelScore;
 		currentLevelScore = score;
 		if (newScore)
 		{
@@ -155,8 +154,7 @@ public class PlayerData : UnityEngine.MonoBehaviour
 			randomValue = 1.9f;
 		}
 		int r = (int) UnityEngine.Mathf.Floor(UnityEngine.Random.value * randomValue);
-		Joker joker;
-		joker = default(Joker);
+		Joker joker = default(Joker);
 		switch (r)
 		{
 		case 0:

@@ -54,13 +54,12 @@ public class SplashScreenManager : MonoBehaviour {
 
 	public void sortSplashes(Texture2D externSplash) {
 
-		Texture2D[] splashesSetupCopy = splashesSetup;
 		// Slot 0 takes the external image and the setup images shift up by one, keeping their
 		// order.
 		Texture2D[] splashesTmp = new Texture2D[splashesSetup.Length+1];
 		splashesTmp[0] = externSplash;
 		for(int i=1;i<splashesTmp.Length;i++) {
-			splashesTmp[i] = splashesSetupCopy[i-1];
+			splashesTmp[i] = splashesSetup[i-1];
 		}
 		splashes = new Texture2D[splashesTmp.Length];
 		for(int i=0;i<splashesTmp.Length;i++) {

@@ -469,9 +469,8 @@ public class WorldLevelPicker : MonoBehaviour
 		
 		GUI.EndGroup();
 		
-		float alpha = 1;
 		Color c = GUI.color;
-		c.a = alpha;
+		c.a = 1;
 		GUI.color = c;
 	}
 
@@ -619,9 +618,8 @@ public class WorldLevelPicker : MonoBehaviour
 		}
 		
 		GUI.EndGroup();
-		float alpha = 1;
 		Color c = GUI.color;
-		c.a = alpha;
+		c.a = 1;
 		GUI.color = c;
 	}
 
