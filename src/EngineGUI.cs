@@ -366,7 +366,7 @@ public class EngineGUI : MonoBehaviour {
 				// This rotates the sampled point by the piece's on-screen rotation, converting
 				// degrees to radians, so the hit test sees the pixel that is actually drawn under
 				// the cursor after GUIUtility.RotateAroundPivot.
-				angle += currentPlayed [i].currentRotation * 0.0174532925f;
+				angle += currentPlayed [i].currentRotation * Mathf.Deg2Rad;
 				newPosX = Mathf.Cos (angle) * amplitude + textureWidth / 2;
 				newPosY = Mathf.Sin (angle) * amplitude + textureHeight / 2;
 
