@@ -268,7 +268,7 @@ public class PickerArea : MonoBehaviour
 			// play area.
 			if( ( ( ( autoDragStartTime != -1 && ( Time.time > ( autoDragStartTime + autoDragDuration ) ) ) || playArea.Contains( Event.current.mousePosition ) ) ) )
 			{
-				if( !( ( currentlevelContent.getPieceInformation( indexDragged ) == null ) ) )
+				if( currentlevelContent.getPieceInformation( indexDragged ) != null )
 				{
 					if( autoDragStartTime != -1 )
 					{
@@ -341,7 +341,7 @@ public class PickerArea : MonoBehaviour
 			// Every entry whose getIndex() matches is skipped, and the rest keep their order.
 			for( var i  = 0  ;( i < array.Length )  ;i++ )
 			{
-				if( ( ( array[i].getIndex() == index ) ) == false )
+				if( array[i].getIndex() != index )
 				{
 					newArray[tmpIndex] = array[i];
 					tmpIndex++;
@@ -372,11 +372,11 @@ public class PickerArea : MonoBehaviour
 				// plus the top margin, without taking the scroll offset into account.
 				var curPos  = ( ( ( pickerArea.y + ( currRect.height * i ) ) ) + ( Screen.height * 0.015f ) )  ;
 				var diff  = ( dragY - curPos )  ;
-				if( !( ( diff < ( thumbDim / 2 ) )  ) == false )
+				if( diff < ( thumbDim / 2 ) )
 				{
 					if( !( ( diff <= 0 ) ) )
 					{
-						if( !( ( ( i != 0 ) ) ) )
+						if( i == 0 )
 						{
 							destination = i;
 							break;
