@@ -64,17 +64,17 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 		}
 		textTable.Clear();
 		var sr = new StringReader(languageFile.text);
-		string data = null;
+		string key = null;
 		string value = null;
 		while ((true))
 		{
-			data = sr.ReadLine();
+			key = sr.ReadLine();
 			value = sr.ReadLine();
-			if (data != null && value != null)
+			if (key != null && value != null)
 			{
 				// Hashtable.Add throws on a repeated key, so each key may appear only once per
 				// file.
-				textTable.Add(data, value);
+				textTable.Add(key, value);
 			}
 			else
 			{

@@ -53,28 +53,28 @@ public class OptionsRollingPanel : MonoBehaviour
 		pauseButtonRect =  new Rect((optionsArea.width-Screen.height*0.07f)/2,Screen.height*0.009f,Screen.height*0.07f,Screen.height*0.07f);
 		
 		int i = 0;
-		int j = 0;
+		int buttonX = 0;
 		float yOffset = optionsArea.height/2-buttonsDim.height/2;
 		// The width minus 5% of screen width is split into five equal bands; each button is
 		// centred in its band and then shifted by 2.1% of screen width.
 		float bandWidth = (optionsArea.width-Screen.width*0.05f)/5 ;
 		
-		j = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);	
+		buttonX = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);	
 		// The button is square, so its width and height are the same value.
-		retryButtonRect = new Rect(j,yOffset,buttonsDim.height,buttonsDim.width);
+		retryButtonRect = new Rect(buttonX,yOffset,buttonsDim.height,buttonsDim.width);
 		i++;
-		j = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
-		levelSelectionButtonRect = new Rect(j,yOffset,buttonsDim.height,buttonsDim.width);
+		buttonX = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
+		levelSelectionButtonRect = new Rect(buttonX,yOffset,buttonsDim.height,buttonsDim.width);
 		i++;		
-		j = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
+		buttonX = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
 		// This slot keeps the band spacing even though nothing is drawn here.
-		fullScreenButtonRect = new Rect(j,yOffset,buttonsDim.height,buttonsDim.width);
+		fullScreenButtonRect = new Rect(buttonX,yOffset,buttonsDim.height,buttonsDim.width);
 		i++;		
-		j = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
-		soundButtonRect = new Rect(j,yOffset,buttonsDim.height,buttonsDim.width);
+		buttonX = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
+		soundButtonRect = new Rect(buttonX,yOffset,buttonsDim.height,buttonsDim.width);
 		i++;	
-		j = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
-		helpButtonRect =  new Rect(j,yOffset,buttonsDim.height,buttonsDim.width);
+		buttonX = (int )(bandWidth*i + bandWidth*0.5f - buttonsDim.width/2 + Screen.width*0.021f);
+		helpButtonRect =  new Rect(buttonX,yOffset,buttonsDim.height,buttonsDim.width);
 		i++;						
 		toolTipRect = new Rect(Screen.width*0.08f,optionsArea.height/2+Screen.height*0.06f, optionsArea.width, optionsArea.height/2-Screen.height*0.03f);
 		arrowRect = new Rect(Screen.width*0.06f,Screen.height*0.045f,Screen.width*0.01875f,Screen.height*0.052083332f);

@@ -34,7 +34,7 @@ public class PickerArea : MonoBehaviour
 	/// This is the slot position in piecesInPicker and rectArray for the dragged piece.
 	/// </summary>
 	private int localIndex = -1  ;
-	private Vector2 checkVerticalPos  ;
+	private Vector2 pressPosition  ;
 	private bool checkMousePos  ;
 	private float horizontalDragOffset  ;
 	private float verticalDragOffset  ;
@@ -216,13 +216,13 @@ public class PickerArea : MonoBehaviour
 						// The press position is taken only on the first frame of a press and kept
 						// until the button is released.
 						checkMousePos = true;
-						checkVerticalPos = Event.current.mousePosition;
+						pressPosition = Event.current.mousePosition;
 					}
-					if( ( ( checkMousePos && ( ( checkVerticalPos.y - ( Screen.height - Input.mousePosition.y ) ) >= verticalDragOffset ) ) || !( ( ( checkVerticalPos.y + ( Screen.height - Input.mousePosition.y ) ) < verticalDragOffset ) ) ) )
+					if( ( ( checkMousePos && ( ( pressPosition.y - ( Screen.height - Input.mousePosition.y ) ) >= verticalDragOffset ) ) || !( ( ( pressPosition.y + ( Screen.height - Input.mousePosition.y ) ) < verticalDragOffset ) ) ) )
 					{
-						swipeOffset = ( ( checkVerticalPos.y - ( Screen.height - Input.mousePosition.y ) ) + 1 );
+						swipeOffset = ( ( pressPosition.y - ( Screen.height - Input.mousePosition.y ) ) + 1 );
 					}
-					if( ( ( ( checkVerticalPos.x + ( ( checkVerticalPos.x - Event.current.mousePosition.x ) ) ) >= horizontalDragOffset ) || !( ( ( checkVerticalPos.x - ( ( checkVerticalPos.x - Event.current.mousePosition.x ) ) ) < horizontalDragOffset ) ) ) )
+					if( ( ( ( pressPosition.x + ( ( pressPosition.x - Event.current.mousePosition.x ) ) ) >= horizontalDragOffset ) || !( ( ( pressPosition.x - ( ( pressPosition.x - Event.current.mousePosition.x ) ) ) < horizontalDragOffset ) ) ) )
 					{
 						indexDragged = piecesInPicker[i].getIndex();
 						localIndex = i;
@@ -295,10 +295,9 @@ public class PickerArea : MonoBehaviour
 		}
 		if( ( ( ( ( indexDragged >= 0 && Input.GetMouseButton(0) ) && !( levelController.isDraggingPiece() ) ) && dragPiece ) ) )
 		{
-			// Despite its name, this variable holds the thumbnail texture.
-			var rect  = currentlevelContent.getPieceInformation( indexDragged ).thumbnailContent  ;
+			var thumbnail  = currentlevelContent.getPieceInformation( indexDragged ).thumbnailContent  ;
 			GUI.DrawTexture( currentDragRect, pickerCustomSkin.GetStyle( "Thumbnails" ).hover.background );
-			GUI.DrawTexture( currentDragRect, rect );
+			GUI.DrawTexture( currentDragRect, thumbnail );
 		}
 		if( ( levelController && levelController.isDraggingPiece() ) )
 		{

@@ -616,7 +616,7 @@ public class PicturesSlider : MonoBehaviour
 			// A level with index -1 shows no world or level caption.
 			if(currentLevel && currentLevel.information.index!=-1)
 			{
-				GUI.Label(new Rect(0,Screen.height*.016f,infoRect.width,Screen.height*.08f),localizationManager.GetText("WORLD_"+playerData.getWorldName(currentLevel.information.title)+"_SUBTITLE"),"miniWorldName");
+				GUI.Label(new Rect(0,Screen.height*.016f,infoRect.width,Screen.height*.08f),localizationManager.GetText("WORLD_"+playerData.getWorldIndex(currentLevel.information.title)+"_SUBTITLE"),"miniWorldName");
 				GUI.Label(new Rect(0,Screen.height*.08f,infoRect.width,Screen.height*.02f),localizationManager.GetText("LEVEL")+" "+currentLevel.information.number+" : "+currentLevel.information.title,"miniSubName");
 			}
 			

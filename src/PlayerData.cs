@@ -238,10 +238,10 @@ public class PlayerData : UnityEngine.MonoBehaviour
 			// With no saved language the system language is used, lower-cased, but only if the
 			// menu lists it; otherwise the default stays.
 			string tempLang = UnityEngine.Application.systemLanguage.ToString().ToLower();
-			var indexLanguage = ((MainMenu) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(MainMenu)))).languages;
-			for (int index = 0; index < indexLanguage.Length; index++)
+			var languages = ((MainMenu) ((UnityEngine.GameObject.Find("Main Camera")).GetComponent(typeof(MainMenu)))).languages;
+			for (int index = 0; index < languages.Length; index++)
 			{
-				if (indexLanguage[index].identifier == tempLang)
+				if (languages[index].identifier == tempLang)
 				{
 					savedLanguage = tempLang;
 					break;
@@ -431,15 +431,15 @@ public class PlayerData : UnityEngine.MonoBehaviour
 	/// Gives the index of the world containing the named level, or -1 if none does; the first match
 	/// wins.
 	/// </summary>
-	public virtual int getWorldName(string levelName)
+	public virtual int getWorldIndex(string levelName)
 	{
-		for (int index1 = 0; index1 < worldsPrefab.worldsAssets.Length; index1++)
+		for (int w = 0; w < worldsPrefab.worldsAssets.Length; w++)
 		{
-			for (int index2 = 0; index2 < worldsPrefab.worldsAssets[index1].levelShortcutInfo.Length; index2++)
+			for (int l = 0; l < worldsPrefab.worldsAssets[w].levelShortcutInfo.Length; l++)
 			{
-				if (worldsPrefab.worldsAssets[index1].levelShortcutInfo[index2].levelName == levelName)
+				if (worldsPrefab.worldsAssets[w].levelShortcutInfo[l].levelName == levelName)
 				{
-					return worldsPrefab.worldsAssets[index1].index;
+					return worldsPrefab.worldsAssets[w].index;
 				}
 			}
 		}

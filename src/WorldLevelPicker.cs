@@ -49,7 +49,7 @@ public class WorldLevelPicker : MonoBehaviour
 	private float mainFadeStartTime = -1;
 	private float finalFadeStartTime = -1;
 
-	private int maxRows = 6;
+	private int maxColumns = 6;
 	private int maxLines = 3;
 	private Rect levelRectDim;
 	
@@ -495,19 +495,19 @@ public class WorldLevelPicker : MonoBehaviour
 
 		// With at least a full row of levels, the grid starts near the top. Otherwise the single
 		// row is centred vertically.
-		float ypos = (levelList.Length >= maxRows) ? Screen.height * 0.08f : levelsArea.height/2 - levelRectDim.height/2;
-		bool center = (levelList.Length <= maxRows);
+		float ypos = (levelList.Length >= maxColumns) ? Screen.height * 0.08f : levelsArea.height/2 - levelRectDim.height/2;
+		bool center = (levelList.Length <= maxColumns);
 		for (int line = 0; line < maxLines && index < levelList.Length; line++)
 		{
 			ypos += (line != 0) ? levelRectDim.height * 1.1f : 0;
-			int tempMaxRows = levelList.Length - index;
-			for (int row = 0; row < maxRows && index < levelList.Length; row++, index++)
+			int levelsLeft = levelList.Length - index;
+			for (int column = 0; column < maxColumns && index < levelList.Length; column++, index++)
 			{
 				// A short final row spreads its buttons evenly over the whole width. Full rows use
-				// maxRows + 1 equal gaps; for example, a width of 800 with 6 buttons of 100 leaves
-				// gaps of about 28.6.
-				float xTempPos = levelsArea.width/tempMaxRows * row + (levelsArea.width/tempMaxRows - levelRectDim.width)/2;
-				float xpos = row * levelRectDim.width + (row + 1) * (levelsArea.width - maxRows * levelRectDim.width) / (maxRows + 1);
+				// maxColumns + 1 equal gaps; for example, a width of 800 with 6 buttons of 100
+				// leaves gaps of about 28.6.
+				float xTempPos = levelsArea.width/levelsLeft * column + (levelsArea.width/levelsLeft - levelRectDim.width)/2;
+				float xpos = column * levelRectDim.width + (column + 1) * (levelsArea.width - maxColumns * levelRectDim.width) / (maxColumns + 1);
 				float xLayPos = (center) ? xTempPos : xpos;
 				
 				// check if accessible
