@@ -47,7 +47,7 @@ public class CalcomaniaController : UnityEngine.MonoBehaviour
 	{
 		// Frees assets left over from the previous level before a new level prefab is loaded.
 		UnityEngine.Resources.UnloadUnusedAssets();
-		if ((playerData != null))
+		if (playerData != null)
 		{
 			// With no PlayerData instance this falls back to world 0, level 0.
 			currentWorldIndex = playerData.getCurrentWorld();
@@ -58,7 +58,7 @@ public class CalcomaniaController : UnityEngine.MonoBehaviour
 			currentWorldIndex = 0;
 			currentLevelIndex = 0;
 		}
-		if ((currentLevel != null))
+		if (currentLevel != null)
 		{
 			// The previous level instance is destroyed at once, so the new one is never alongside
 			// it in the scene.

@@ -38,7 +38,7 @@ public class LevelContent : UnityEngine.MonoBehaviour
 	{
 		// Returns null for an index past the end rather than throwing; a negative index still
 		// throws.
-		return ((pieces.Length <= index || pieces[index] == null)) ? null : pieces[index];
+		return (pieces.Length <= index || pieces[index] == null) ? null : pieces[index];
 	}
 
 	public virtual PieceInformation[] getCurrentPlayedPieces()

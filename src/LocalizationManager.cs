@@ -50,7 +50,7 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 		// The chosen language is recorded even when the file is missing and false is returned.
 		chosenLanguage = locFileName;
 		var languageFile = (UnityEngine.TextAsset) UnityEngine.Resources.Load(fileToLoad, typeof(UnityEngine.TextAsset));
-		if ((languageFile == null))
+		if (languageFile == null)
 		{
 			UnityEngine.Debug.Log(fileToLoad + " file not found.");
 			// GetText still needs a table, which then knows no key.
@@ -66,7 +66,7 @@ public class LocalizationManager : UnityEngine.MonoBehaviour
 		var sr = new StringReader(languageFile.text);
 		string key = null;
 		string value = null;
-		while ((true))
+		while (true)
 		{
 			key = sr.ReadLine();
 			value = sr.ReadLine();
