@@ -547,7 +547,8 @@ public class EngineGUI : MonoBehaviour {
 			for (int i = 0; i < currentPlayed.Length; i++) {
 
 				if (currentPlayed [i] != null) {
-					// equals is set only when a piece is selected and is the same piece as this one.
+					// equals is set only when a piece is selected and is the same piece as this
+					// one.
 					bool equals = currentSelectedPiece != null && currentSelectedPiece.Equals (currentPlayed [i]);
 					if (equals && selectionOnFront)
 						continue;
